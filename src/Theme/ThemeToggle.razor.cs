@@ -8,7 +8,7 @@ namespace zalrorel.product.ui.shared.Theme;
 /// </summary>
 public enum ThemeToggleSizeType
 {
-    Small,
+    Default,
     Medium,
     Large,
     ExtraLarge

@@ -4,7 +4,6 @@ using Fluxor;
 using Microsoft.Extensions.Logging;
 using zalrorel.product.shared.Services;
 using Radzen;
-using zalrorel.product.shared.Contracts.Configuration.V1;
 using static zalrorel.product.ui.shared.zalrorelUI.ZalrorelUIModels.Actions;
 namespace zalrorel.product.ui.shared.zalrorelUI
 {

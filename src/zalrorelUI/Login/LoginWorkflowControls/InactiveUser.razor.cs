@@ -39,8 +39,8 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login.LoginWorkflowControls
             __builder.OpenComponent<ZalrorelCard>(0);
             // TypeCheck only pins the value to the parameter's type at compile time; it does not
             // change the value.
-            __builder.AddAttribute(1, "CardStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelCardStyles>(ZalrorelCardStyles.Base));
-            __builder.AddAttribute(2, "Size", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelCardSizes>(ZalrorelCardSizes.Large));
+            __builder.AddAttribute(1, "CardStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelCardStyles>(ZalrorelCardStyles.Base));
+            __builder.AddAttribute(2, "Size", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelCardSizes>(ZalrorelCardSizes.Large));
             // Layout nesting: card, then a vertical stack with a large gap holding the heading,
             // then an inner vertical stack with a medium gap holding the first line, then a
             // horizontal stack with an extra-small gap holding the support button and the second
@@ -53,9 +53,9 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login.LoginWorkflowControls
                 __builder2.AddAttribute(7, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
                 {
                     __builder3.OpenComponent<ZalrorelText>(8);
-                    __builder3.AddAttribute(9, "TypographyStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelTypographyStyles>(ZalrorelTypographyStyles.HeadingsDefaultM));
-                    __builder3.AddAttribute(10, "ColorStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelColorStyles>(ZalrorelColorStyles.NeutralNeutral900));
-                    __builder3.AddAttribute(11, "HtmlElement", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelTextElementTypes>(ZalrorelTextElementTypes.div));
+                    __builder3.AddAttribute(9, "TypographyStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTypographyStyles>(ZalrorelTypographyStyles.HeadingsDefaultM));
+                    __builder3.AddAttribute(10, "ColorStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelColorStyles>(ZalrorelColorStyles.NeutralNeutral900));
+                    __builder3.AddAttribute(11, "HtmlElement", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTextElementTypes>(ZalrorelTextElementTypes.div));
                     __builder3.AddAttribute(12, "Text", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(localizer["InactiveUserHeader"]));
                     __builder3.CloseComponent();
                     // Whitespace markup between siblings preserves the spacing of the source
@@ -67,9 +67,9 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login.LoginWorkflowControls
                     __builder3.AddAttribute(17, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                     {
                         __builder4.OpenComponent<ZalrorelText>(18);
-                        __builder4.AddAttribute(19, "TypographyStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelTypographyStyles>(ZalrorelTypographyStyles.BodyMediumDefault));
-                        __builder4.AddAttribute(20, "ColorStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelColorStyles>(ZalrorelColorStyles.NeutralNeutral900));
-                        __builder4.AddAttribute(21, "HtmlElement", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelTextElementTypes>(ZalrorelTextElementTypes.div));
+                        __builder4.AddAttribute(19, "TypographyStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTypographyStyles>(ZalrorelTypographyStyles.BodyMediumDefault));
+                        __builder4.AddAttribute(20, "ColorStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelColorStyles>(ZalrorelColorStyles.NeutralNeutral900));
+                        __builder4.AddAttribute(21, "HtmlElement", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTextElementTypes>(ZalrorelTextElementTypes.div));
                         __builder4.AddAttribute(22, "Text", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(localizer["InactiveUserFirstLine"]));
                         __builder4.CloseComponent();
                         __builder4.AddMarkupContent(23, "\n            ");
@@ -90,9 +90,9 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login.LoginWorkflowControls
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(33, "\n                ");
                             __builder5.OpenComponent<ZalrorelText>(34);
-                            __builder5.AddAttribute(35, "TypographyStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelTypographyStyles>(ZalrorelTypographyStyles.BodyMediumDefault));
-                            __builder5.AddAttribute(36, "ColorStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelColorStyles>(ZalrorelColorStyles.NeutralNeutral900));
-                            __builder5.AddAttribute(37, "HtmlElement", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.ZalrorelTextElementTypes>(ZalrorelTextElementTypes.div));
+                            __builder5.AddAttribute(35, "TypographyStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTypographyStyles>(ZalrorelTypographyStyles.BodyMediumDefault));
+                            __builder5.AddAttribute(36, "ColorStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelColorStyles>(ZalrorelColorStyles.NeutralNeutral900));
+                            __builder5.AddAttribute(37, "HtmlElement", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTextElementTypes>(ZalrorelTextElementTypes.div));
                             __builder5.AddAttribute(38, "Text", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(localizer["InactiveUserSecondLine"]));
                             __builder5.CloseComponent();
                         }));

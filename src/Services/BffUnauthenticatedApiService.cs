@@ -1,0 +1,19 @@
+using System.Net.Http.Json;
+using Microsoft.AspNetCore.Components.WebAssembly.Http;
+
+namespace zalrorel.product.ui.shared.Services
+{
+    /// <summary>
+    /// Posts JSON to the backend-for-frontend for pages used before sign-in, so the browser sends
+    /// no credentials with it.
+    /// </summary>
+    public class BffUnauthenticatedApiService(HttpClient httpClient)
+    {
+        public Task<HttpResponseMessage> PostAsync<T>(string uri, T body)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Post, uri) { Content = JsonContent.Create(body) };
+            request.SetBrowserRequestCredentials(BrowserRequestCredentials.Omit);
+            return httpClient.SendAsync(request);
+        }
+    }
+}

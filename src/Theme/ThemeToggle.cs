@@ -19,14 +19,14 @@ namespace zalrorel.product.ui.shared.Theme
 
         private string GetToolTip()
         {
-            // DarkMode is a plain bool, so "is false" means light mode, which shows the light
-            // message.
+            // DarkMode is a plain bool, so "is false" means light mode, which offers the dark
+            // theme.
             if (themeService!.DarkMode is false)
             {
-                return LightTipMessage;
+                return DarkTipMessage;
             }
 
-            return DarkTipMessage;
+            return LightTipMessage;
         }
 
         [Parameter]

@@ -76,24 +76,26 @@ public class ThemeService : IThemeService, IAsyncDisposable
         var module = await GetModuleInstance();
         return await module.IsOverflownByReferenceAsync(elementRef, className);
     }
-    private bool initialized;
+    private Task? initialized;
     public async Task InitializeAsync()
     {
-        if (!initialized)
-        {
-            // Set before the first await so a second concurrent call skips registering another
-            // listener.
-            initialized = true;
-            var dotNetInstance = DotNetObjectReference.Create(this);
-            var module = await GetModuleInstance();
-            await module.CreateMediaThemeListenerAsync(dotNetInstance);
-
-            // First initialization always begins in light mode, not the browser's preference.
-            DarkMode = false;
-        }
+        // Set before the first await so a second concurrent call waits for the first instead of
+        // registering another listener or saving the mode before the stored choice is read.
+        await (initialized ??= InitializeOnceAsync());
 
         // Runs on every call, re-saving the current mode and notifying all subscribers.
         await SetDarkModeAsync(DarkMode).ConfigureAwait(false);
+    }
+
+    private async Task InitializeOnceAsync()
+    {
+        var dotNetInstance = DotNetObjectReference.Create(this);
+        var module = await GetModuleInstance();
+        await module.CreateMediaThemeListenerAsync(dotNetInstance);
+
+        // First initialization begins with the stored choice, else the browser's preference,
+        // which is then saved.
+        _darkMode = await module.GetLocalStorageThemeAsync();
     }
 
     private async Task<IJSObjectReference> GetModuleInstance()

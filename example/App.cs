@@ -33,13 +33,14 @@ public class App : ComponentBase
             }));
             auth.AddAttribute(10, "NotFound", (RenderFragment)(notFound => notFound.AddMarkupContent(11, "<p>Nothing is at this address.</p>")));
             auth.CloseComponent();
+            // Inside the authentication state, so dialogs such as SupportModal can authorize.
+            auth.OpenComponent<RadzenDialog>(12);
+            auth.CloseComponent();
+            auth.OpenComponent<RadzenNotification>(13);
+            auth.CloseComponent();
+            auth.OpenComponent<RadzenTooltip>(14);
+            auth.CloseComponent();
         }));
-        builder.CloseComponent();
-        builder.OpenComponent<RadzenDialog>(12);
-        builder.CloseComponent();
-        builder.OpenComponent<RadzenNotification>(13);
-        builder.CloseComponent();
-        builder.OpenComponent<RadzenTooltip>(14);
         builder.CloseComponent();
     }
 }

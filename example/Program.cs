@@ -1,8 +1,10 @@
+using BlazorApplicationInsights;
 using Blazored.LocalStorage;
 using Fluxor;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using Radzen;
+using SignIn;
 using zalrorel.product.shared.Services;
 using zalrorel.product.ui.shared.Configuration;
 using zalrorel.product.ui.shared.Example;
@@ -21,5 +23,7 @@ builder.Services.AddThemeService();
 builder.Services.AddScoped(_ => new HttpClient { BaseAddress = new Uri(builder.HostEnvironment.BaseAddress) });
 builder.Services.AddScoped<BffUnauthenticatedApiService>();
 builder.Services.AddScoped<IBffApiService, BffApiService>();
+builder.Services.AddSignInStandIn();
+builder.Services.AddScoped<IApplicationInsights, ApplicationInsights>();
 
 await builder.Build().RunAsync();

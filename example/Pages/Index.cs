@@ -13,6 +13,7 @@ using zalrorel.product.ui.shared.zalrorelUI;
 using zalrorel.product.ui.shared.zalrorelUI.Alert;
 using zalrorel.product.ui.shared.zalrorelUI.Layout;
 using zalrorel.product.ui.shared.zalrorelUI.State;
+using zalrorel.product.ui.shared.zalrorelUI.Support.Components;
 using zalrorel.product.ui.shared.zalrorelUI.WarningCard;
 using static zalrorel.product.ui.shared.zalrorelUI.ZalrorelUIModels.Actions;
 
@@ -176,7 +177,11 @@ public class Index : FluxorComponent
         builder.AddAttribute(84, "ChildContent", (RenderFragment)(b => b.AddMarkupContent(85, "<p id=\"beta-feature\">Shown to the Beta ring and earlier</p>")));
         builder.CloseComponent();
 
-        builder.OpenComponent<TestTimelineChart>(86);
+        builder.OpenComponent<SupportButton>(86);
+        builder.AddAttribute(87, "ButtonType", SupportButtonType.Button);
+        builder.CloseComponent();
+
+        builder.OpenComponent<TestTimelineChart>(88);
         builder.CloseComponent();
     }
 }

@@ -2,7 +2,7 @@ using zalrorel.product.ui.shared.zalrorelUI.Login;
 
 namespace zalrorel.product.ui.shared.Tests;
 
-public class PasswordInputTests : BunitContext
+public class PasswordInputTests : LibraryTestContext
 {
     [Fact]
     public void SetError_shows_the_message_and_an_empty_one_hides_it()

@@ -8,7 +8,7 @@ using static zalrorel.product.ui.shared.zalrorelUI.ZalrorelUIModels.Actions;
 
 namespace zalrorel.product.ui.shared.Tests;
 
-public class StoreTests : BunitContext
+public class StoreTests : LibraryTestContext
 {
     private ZalrorelUIState State => Services.GetRequiredService<IState<ZalrorelUIState>>().Value;
 

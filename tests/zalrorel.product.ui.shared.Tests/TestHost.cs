@@ -56,3 +56,13 @@ public static class TestHost
         return store;
     }
 }
+
+/// <summary>
+/// The library's ThemeService is only async-disposable, so the context is disposed asynchronously.
+/// </summary>
+public abstract class LibraryTestContext : BunitContext, IAsyncLifetime
+{
+    public Task InitializeAsync() => Task.CompletedTask;
+
+    Task IAsyncLifetime.DisposeAsync() => DisposeAsync().AsTask();
+}

@@ -1,10 +1,14 @@
-using System.Net;
 using Fluxor;
+using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Radzen;
+using System.Net;
+using zalrorel.product.shared.V1.Enumerations;
+using zalrorel.product.ui.pulse.state.Stores.CurrentUser.CurrentUser;
+using zalrorel.product.ui.shared.zalrorelUI.Layout;
 using zalrorel.product.ui.shared.zalrorelUI;
-using static zalrorel.product.ui.shared.zalrorelUI.ZalrorelUIModels;
 using static zalrorel.product.ui.shared.zalrorelUI.ZalrorelUIModels.Actions;
+using static zalrorel.product.ui.shared.zalrorelUI.ZalrorelUIModels;
 
 namespace zalrorel.product.ui.shared.Tests;
 
@@ -33,23 +37,28 @@ public class StoreTests : LibraryTestContext
 
         Services.GetRequiredService<IDispatcher>().Dispatch(new LoadBridgeBetaUIAccessAction(7));
 
-        await WaitForStateAsync(() => State.ShowBridgeBetaUI is not null);
+        await TestHost.WaitUntilAsync(() => State.ShowBridgeBetaUI is not null);
         Assert.False(State.ShowBridgeBetaUI);
         Assert.Equal("/api/v1/granularconfiguration/ShowBridgeBetaAccessSettings?x-granular-context-client-id=7", bff.Requests.Single().Request.RequestUri!.PathAndQuery);
     }
 
     [Fact]
-    public async Task A_failed_call_shows_an_error_notification_and_leaves_the_state()
+    public async Task A_failed_call_shows_an_error_notification_and_keeps_the_last_value()
     {
-        this.AddLibraryServices((_, _) => new HttpResponseMessage(HttpStatusCode.NotFound));
+        var status = HttpStatusCode.OK;
+        this.AddLibraryServices((_, _) => status == HttpStatusCode.OK ? BffHandler.Json("{\"configSetting\":\"https://t/\"}") : new HttpResponseMessage(status));
         await this.InitializeStoreAsync();
         var notifications = Services.GetRequiredService<NotificationService>();
+        var dispatcher = Services.GetRequiredService<IDispatcher>();
+        dispatcher.Dispatch(new LoadTransitionsBaseUrlAction());
+        await TestHost.WaitUntilAsync(() => State.TransitionsBaseUrl == "https://t/");
 
-        Services.GetRequiredService<IDispatcher>().Dispatch(new LoadTransitionsBaseUrlAction());
+        status = HttpStatusCode.NotFound;
+        dispatcher.Dispatch(new LoadTransitionsBaseUrlAction());
 
-        await WaitForStateAsync(() => notifications.Messages.Count > 0);
+        await TestHost.WaitUntilAsync(() => notifications.Messages.Count > 0);
         Assert.Equal(NotificationSeverity.Error, notifications.Messages.Single().Severity);
-        Assert.Equal(string.Empty, State.TransitionsBaseUrl);
+        Assert.Equal("https://t/", State.TransitionsBaseUrl);
     }
 
     [Fact]
@@ -67,12 +76,54 @@ public class StoreTests : LibraryTestContext
         Assert.Equal(new ZalrorelUIState(new MenuState(true), new MenuState(false), new MenuState(false), true, "https://t/", "https://i/"), state);
     }
 
-    internal static async Task WaitForStateAsync(Func<bool> condition)
+    [Fact]
+    public async Task The_configuration_comes_from_the_bff_into_the_state()
     {
-        for (var i = 0; i < 100 && !condition(); i++)
+        this.AddLibraryServices((request, _) => BffHandler.Json(request.RequestUri!.AbsolutePath switch
         {
-            await Task.Delay(20);
-        }
-        Assert.True(condition());
+            "/api/v1/configuration/EpisodesRuntimeOptions:TransitionsBaseUrl" => "{\"configSetting\":\"https://transitions/\"}",
+            "/api/v1/configuration/EpisodesRuntimeOptions:IcsrtBaseUrl" => "{\"configSetting\":\"https://icsrt/\"}",
+            _ => "{\"showBridgeBetaAccess\":true}",
+        }));
+        await this.InitializeStoreAsync();
+        var dispatcher = Services.GetRequiredService<IDispatcher>();
+
+        dispatcher.Dispatch(new LoadTransitionsBaseUrlAction());
+        dispatcher.Dispatch(new LoadIcsrtBaseUrlAction());
+        dispatcher.Dispatch(new LoadBridgeBetaUIAccessAction(3));
+
+        await TestHost.WaitUntilAsync(() => State is { TransitionsBaseUrl: "https://transitions/", IcsrtBaseUrl: "https://icsrt/", ShowBridgeBetaUI: true });
+    }
+
+    [Fact]
+    public async Task Closing_the_banner_hides_it_through_the_store()
+    {
+        this.AddLibraryServices((_, _) => new HttpResponseMessage());
+        await this.InitializeStoreAsync();
+        var cut = Render<Banner>(parameters => parameters.Add(p => p.Title, "Notice").Add(p => p.AlertStyle, Radzen.AlertStyle.Info));
+
+        cut.Find(".zalrorel-alert-close").Click();
+
+        Assert.Equal(new ZalrorelUIModels.MenuState(false), State.Banner);
+        cut.Render(parameters => parameters.Add(p => p.AlertVisible, State.Banner.IsVisible ?? true));
+        Assert.Empty(cut.FindAll(".zalrorel-alert"));
+    }
+
+    [Theory]
+    [InlineData(ReleaseRing.Unspecified, false)]
+    [InlineData(ReleaseRing.Alpha, true)]
+    [InlineData(ReleaseRing.Beta, true)]
+    [InlineData(ReleaseRing.General, false)]
+    public async Task Release_ring_content_shows_for_the_target_ring_and_earlier_ones(ReleaseRing ring, bool shown)
+    {
+        this.AddLibraryServices((_, _) => new HttpResponseMessage());
+        await this.InitializeStoreAsync();
+        Services.GetRequiredService<IDispatcher>().Dispatch(new SetCurrentUserAction(new CurrentUserInfo(ring)));
+
+        var cut = Render<ShowForReleaseRing>(parameters => parameters
+            .Add(p => p.TargetRing, ReleaseRing.Beta)
+            .Add(p => p.ChildContent, (RenderFragment)(b => b.AddMarkupContent(0, "<p>beta feature</p>"))));
+
+        Assert.Equal(shown, cut.Markup.Contains("beta feature"));
     }
 }

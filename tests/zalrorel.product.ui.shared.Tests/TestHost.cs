@@ -49,6 +49,18 @@ public static class TestHost
         return handler;
     }
 
+    /// <summary>
+    /// For what happens after the last render, such as an effect's result or an after-render call.
+    /// </summary>
+    public static async Task WaitUntilAsync(Func<bool> condition)
+    {
+        for (var i = 0; i < 150 && !condition(); i++)
+        {
+            await Task.Delay(20);
+        }
+        Assert.True(condition());
+    }
+
     public static async Task<IStore> InitializeStoreAsync(this BunitContext context)
     {
         var store = context.Services.GetRequiredService<IStore>();

@@ -115,4 +115,17 @@ public class SupportTests : LibraryTestContext
         Assert.Equal(("/api/v1/support", "(555) 123-4567", false), (bff.Requests.Single().Request.RequestUri!.AbsolutePath, body.GetProperty("phoneNumber").GetString(), body.GetProperty("isCaptchaRequired").GetBoolean()));
         Assert.Equal(closes, closedWith is SupportModal.SupportRequest);
     }
+
+    [Fact]
+    public async Task A_closed_login_dialog_no_longer_redirects_when_a_later_dialog_closes()
+    {
+        var dialogs = Services.GetRequiredService<DialogService>();
+        Render<SupportModal>(parameters => parameters.Add(p => p.RedirectToLogin, true));
+        await DisposeComponentsAsync();
+        _ = dialogs.OpenAsync("Contact support", _ => _ => { });
+
+        dialogs.Close();
+
+        Assert.Empty(Services.GetRequiredService<BunitNavigationManager>().History);
+    }
 }

@@ -21,7 +21,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Support.Components
     /// captcha, while everyone else must solve it before Submit is enabled. The form is built by
     /// hand in BuildRenderTree, so the sequence numbers there must stay fixed and unique.
     /// </summary>
-    public class SupportModal : ComponentBase
+    public class SupportModal : ComponentBase, IDisposable
     {
         [CascadingParameter]
         private Task<AuthenticationState> AuthenticationStateTask { get; set; }
@@ -145,6 +145,15 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Support.Components
         private void Close(object obj)
         {
             NavigationManager.NavigateTo("login", false, true);
+        }
+
+        /// <summary>
+        /// The service outlives this dialog, so the handler goes with it; otherwise closing any
+        /// later dialog would send the user to the login page too.
+        /// </summary>
+        public void Dispose()
+        {
+            DialogService.OnClose -= Close;
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ public class LoginTests : LibraryTestContext
     [InlineData(null, "")]
     [InlineData("http://localhost/authentication/login", "")]
     [InlineData("http://localhost/", "")]
-    [InlineData("patients/7", "returnUrl=http%3A%2F%2Flocalhost%2Fclients%3FreturnUrl%3Dpatients%2F7")]
+    [InlineData("patients/7", "http://localhost/clients?returnUrl=patients/7")]
     public void A_domain_goes_straight_to_sign_in_and_the_return_url_never_leads_back_into_it(string? returnUrl, string expected)
     {
         Navigation.NavigateTo("login?domain=contoso.test" + (returnUrl is null ? "" : "&returnUrl=" + Uri.EscapeDataString(returnUrl)));

@@ -227,8 +227,8 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
 
         /// <summary>
         /// Return URLs that contain "authentication" or equal the base URI are dropped, so signing
-        /// in cannot send the user back into the sign-in flow. Kept URLs are wrapped in
-        /// clients?returnUrl=... and escaped once more so they survive as a single query value.
+        /// in cannot send the user back into the sign-in flow. A kept URL becomes the absolute URL of
+        /// clients?returnUrl=..., where the framework navigates after a successful sign-in.
         /// </summary>
         private InteractiveRequestOptions BuildRequestOptions()
         {
@@ -236,7 +236,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
 
             // When the ReturnUrl is null, this ternary is a shortcut to keep us from building a url to return to that will infinitely loop.
             var encodedReturnUrl = ReturnUrl != null && !ReturnUrl.Contains("authentication") && !ReturnUrl.Equals(Navigation.BaseUri)
-                    ? $"returnUrl={Uri.EscapeDataString(Navigation.ToAbsoluteUri($"clients?returnUrl={ReturnUrl}").AbsoluteUri)}"
+                    ? Navigation.ToAbsoluteUri($"clients?returnUrl={ReturnUrl}").AbsoluteUri
                     : string.Empty;
 
             // An empty ReturnUrl is passed on when no usable return URL exists.

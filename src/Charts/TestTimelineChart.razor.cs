@@ -10,7 +10,7 @@ namespace zalrorel.product.ui.shared.Charts;
 /// Demo page for TimelineChart: lets the user resize it, randomize it and animate its sample
 /// events, and shows a tooltip for each event callback.
 /// </summary>
-public class TestTimelineChart : ComponentBase
+public class TestTimelineChart : ComponentBase, IDisposable
 {
     /// <summary>
     /// Scoped-CSS attribute added to every element this component emits, so its isolated styles
@@ -29,6 +29,7 @@ public class TestTimelineChart : ComponentBase
     readonly Random rng = new Random();
 
     private bool _animate;
+    private PeriodicTimer? testTimeTelemetryTimer;
 
     public TestTimelineChart() {}
 
@@ -114,7 +115,7 @@ public class TestTimelineChart : ComponentBase
 
     /// <summary>
     /// The animation loop starts only once, after the first render. It is not awaited by the
-    /// renderer, so it runs for the component's lifetime.
+    /// renderer, so it runs until Dispose stops its timer.
     /// </summary>
     protected override Task OnAfterRenderAsync(bool firstRender)
     {
@@ -132,7 +133,7 @@ public class TestTimelineChart : ComponentBase
     /// </summary>
     private async Task Animate()
     {
-        PeriodicTimer testTimeTelemetryTimer = new PeriodicTimer(TimeSpan.FromMilliseconds(100));
+        testTimeTelemetryTimer = new PeriodicTimer(TimeSpan.FromMilliseconds(100));
 
         while(await testTimeTelemetryTimer.WaitForNextTickAsync())
         {
@@ -239,4 +240,6 @@ public class TestTimelineChart : ComponentBase
     }
 
     private void ShowTooltip(ElementReference elementReference, TooltipOptions options) { tooltipService.Open(elementReference, options.Text, options); }
+
+    public void Dispose() => testTimeTelemetryTimer?.Dispose();
 }

@@ -93,6 +93,18 @@ namespace zalrorel.product.ui.shared.Theme
             StateHasChanged();
         }
 
+        /// <summary>
+        /// The service outlives this toggle, so the handler goes with it.
+        /// </summary>
+        public override void Dispose()
+        {
+            if (themeService is not null)
+            {
+                themeService.OnDarkModeStateChanged -= OnDarkModeChanged;
+            }
+            base.Dispose();
+        }
+
         private void ToggleTheme()
         {
             // The setter starts persistence and raises the change event without awaiting it, so

@@ -18,6 +18,8 @@ public static class ClassConverter
                 return "lg";
             case ZalrorelSizes.XLarge:
                 return "xl";
+            case ZalrorelSizes.XXLarge:
+                return "xxl";
             default:
                 return "md";
         }

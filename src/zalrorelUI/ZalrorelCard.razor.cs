@@ -49,6 +49,8 @@ namespace zalrorel.product.ui.shared.zalrorelUI
                     return "lg";
                 case ZalrorelCardSizes.XLarge:
                     return "xl";
+                case ZalrorelCardSizes.XXLarge:
+                    return "xxl";
                 // Any size not listed above falls back to the medium class.
                 default:
                     return "md";

@@ -54,6 +54,21 @@ public class DisplayTests : LibraryTestContext
     }
 
     [Fact]
+    public async Task The_timeline_demo_animates_its_events_until_it_is_removed()
+    {
+        var cut = Render<TestTimelineChart>();
+        var moving = cut.FindComponent<TimelineChart>().Instance.Events[2];
+
+        cut.Find("input[type=checkbox]").Change(true);
+        await TestHost.WaitUntilAsync(() => moving.percent != 0.5);
+        await DisposeComponentsAsync();
+        var percent = moving.percent;
+        await Task.Delay(300);
+
+        Assert.Equal(percent, moving.percent);
+    }
+
+    [Fact]
     public void Css_builder_adds_classes_only_when_their_condition_holds()
     {
         var css = new CssBuilder("base")
@@ -83,7 +98,7 @@ public class DisplayTests : LibraryTestContext
             .Add(p => p.HtmlElement, ZalrorelTextElementTypes.h1));
         var badge = Render<ZalrorelBadge>(parameters => parameters.Add(p => p.Hover, true));
 
-        Assert.Equal("zalrorel-card zalrorel-card-md zalrorel-style-danger zalrorel-variant-outlined zalrorel-shade-default", card.Find("div").ClassName);
+        Assert.Equal("zalrorel-card zalrorel-card-xxl zalrorel-style-danger zalrorel-variant-outlined zalrorel-shade-default", card.Find("div").ClassName);
         Assert.Equal("zalrorel-HeadingsDefaultXXS zalrorel-Color-SpecialWarningWarningDark", text.Find("h1").ClassName);
         Assert.Equal("zalrorel-badge zalrorel-badge-medium zalrorel-badge-style-neutral zalrorel-variant-filled zalrorel-shade-default zalrorel-badge-hover", badge.Find("span").ClassName);
     }

@@ -51,11 +51,11 @@ public class LoginTests : LibraryTestContext
     {
         authorization.SetAuthorized("jane.doe@example.com");
 
-        Navigation.NavigateTo("login?returnUrl=patients");
+        Navigation.NavigateTo("login?returnUrl=" + Uri.EscapeDataString("patients?id=7&tab=notes"));
 
         Render<LoginEmailPage>();
 
-        Assert.Equal("http://localhost/clients?returnUrl=patients", Navigation.Uri);
+        Assert.Equal("http://localhost/clients?returnUrl=patients%3Fid%3D7%26tab%3Dnotes", Navigation.Uri);
         var removed = JSInterop.Invocations["localStorage.removeItem"].Select(i => i.Arguments[0]);
         Assert.Equal(["Zalrorel_Pulse_SelectedClient", "FilterState", "PopulationManagementStorage", "FeatureStateValues", "LastFeatureStateRefreshTime", "Telehealth", "fsvh"], removed);
     }
@@ -64,7 +64,7 @@ public class LoginTests : LibraryTestContext
     [InlineData(null, "")]
     [InlineData("http://localhost/authentication/login", "")]
     [InlineData("http://localhost/", "")]
-    [InlineData("patients/7", "http://localhost/clients?returnUrl=patients/7")]
+    [InlineData("patients?id=7&tab=notes", "http://localhost/clients?returnUrl=patients%3Fid%3D7%26tab%3Dnotes")]
     public void A_domain_goes_straight_to_sign_in_and_the_return_url_never_leads_back_into_it(string? returnUrl, string expected)
     {
         Navigation.NavigateTo("login?domain=contoso.test" + (returnUrl is null ? "" : "&returnUrl=" + Uri.EscapeDataString(returnUrl)));

@@ -18,7 +18,7 @@ public class PasswordRegistrationTests : LibraryTestContext
             "/api/v1/users/validatepasswordregtoken/valid" => BffHandler.Json("{\"email\":\"jane.doe@example.com\",\"tokenExpired\":false,\"alreadyRegistered\":false}"),
             "/api/v1/users/validatepasswordregtoken/expired" => BffHandler.Json("{\"email\":\"late@example.com\",\"tokenExpired\":true,\"alreadyRegistered\":false}"),
             "/api/v1/users/validatepasswordregtoken/registered" => BffHandler.Json("{\"email\":\"jane.doe@example.com\",\"tokenExpired\":false,\"alreadyRegistered\":true}"),
-            "/api/v1/users/passwordregistration" => new HttpResponseMessage(saveStatus),
+            "/api/v1/users/passwordregistration" => saveStatus == 0 ? throw new HttpRequestException("Failed to fetch") : new HttpResponseMessage(saveStatus),
             _ => new HttpResponseMessage(HttpStatusCode.NotFound),
         });
         AddAuthorization();
@@ -99,10 +99,12 @@ public class PasswordRegistrationTests : LibraryTestContext
         Assert.Equal(("jane.doe@example.com", "valid", "Abcdef1!"), (body.GetProperty("email").GetString(), body.GetProperty("token").GetString(), body.GetProperty("password").GetString()));
     }
 
-    [Fact]
-    public void A_failed_save_marks_both_fields_and_stays()
+    [Theory]
+    [InlineData(HttpStatusCode.BadRequest)]
+    [InlineData((HttpStatusCode)0)]
+    public void A_refused_or_failed_save_marks_both_fields_and_stays(HttpStatusCode status)
     {
-        saveStatus = HttpStatusCode.BadRequest;
+        saveStatus = status;
         var cut = RenderFor("valid");
 
         EnterPasswords(cut, "Abcdef1!", "Abcdef1!");

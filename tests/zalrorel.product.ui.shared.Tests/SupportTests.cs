@@ -21,7 +21,7 @@ public class SupportTests : LibraryTestContext
 
     public SupportTests()
     {
-        bff = this.AddLibraryServices((_, _) => new HttpResponseMessage(supportStatus));
+        bff = this.AddLibraryServices((_, _) => supportStatus == 0 ? throw new HttpRequestException("Failed to fetch") : new HttpResponseMessage(supportStatus));
         Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?> { ["GoogleCaptcha"] = "site-key" }).Build());
         authorization = AddAuthorization();
         var dialogs = Services.GetRequiredService<DialogService>();
@@ -99,6 +99,7 @@ public class SupportTests : LibraryTestContext
     [Theory]
     [InlineData(HttpStatusCode.OK, NotificationSeverity.Success, true)]
     [InlineData(HttpStatusCode.BadRequest, NotificationSeverity.Error, false)]
+    [InlineData((HttpStatusCode)0, NotificationSeverity.Error, false)]
     public void A_submitted_request_reaches_the_bff_and_closes_the_dialog_only_when_accepted(HttpStatusCode status, NotificationSeverity severity, bool closes)
     {
         supportStatus = status;

@@ -77,6 +77,7 @@ public class ThemeService : IThemeService, IAsyncDisposable
         return await module.IsOverflownByReferenceAsync(elementRef, className);
     }
     private Task? initialized;
+    private DotNetObjectReference<ThemeService>? dotNetInstance;
     public async Task InitializeAsync()
     {
         // Set before the first await so a second concurrent call waits for the first instead of
@@ -89,7 +90,7 @@ public class ThemeService : IThemeService, IAsyncDisposable
 
     private async Task InitializeOnceAsync()
     {
-        var dotNetInstance = DotNetObjectReference.Create(this);
+        dotNetInstance = DotNetObjectReference.Create(this);
         var module = await GetModuleInstance();
         await module.CreateMediaThemeListenerAsync(dotNetInstance);
 
@@ -103,6 +104,8 @@ public class ThemeService : IThemeService, IAsyncDisposable
 
     public async ValueTask DisposeAsync()
     {
+        // The media listener calls back through this reference, so it goes with the service.
+        dotNetInstance?.Dispose();
         // Only dispose the module if it was ever loaded; otherwise reading Value would import it
         // just to dispose it.
         if (_moduleTask.IsValueCreated is true)

@@ -5,7 +5,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Captcha;
 /// <summary>
 ///     Google reCAPTCHA widget.
 /// </summary>
-public class Captcha : ComponentBase
+public class Captcha : ComponentBase, IDisposable
 {
     /// <summary>
     ///     Site key of the reCAPTCHA widget.
@@ -31,6 +31,7 @@ public class Captcha : ComponentBase
     ///     Last response received from the captcha.
     /// </summary>
     public string CaptchaResponse { get; set; }
+    private DotNetObjectReference<Captcha>? objectReference;
 
     /// <summary>
     ///     Reads the current captcha response.
@@ -70,7 +71,8 @@ public class Captcha : ComponentBase
         {
             // Runs only on the first render, because the div must exist in the DOM before the
             // script can attach the widget to it; later renders must not initialise it again.
-            await JS.InvokeVoidAsync("googleRecaptcha", DotNetObjectReference.Create(this), "googleRecaptcha", SiteKey);
+            objectReference = DotNetObjectReference.Create(this);
+            await JS.InvokeVoidAsync("googleRecaptcha", objectReference, "googleRecaptcha", SiteKey);
         }
         await base.OnAfterRenderAsync(firstRender);
     }
@@ -100,4 +102,9 @@ public class Captcha : ComponentBase
         // the next solve.
         await OnCaptchaExpired.InvokeAsync();
     }
+
+    /// <summary>
+    ///     Releases the reference the widget's callbacks come through.
+    /// </summary>
+    public void Dispose() => objectReference?.Dispose();
 }

@@ -40,7 +40,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
         [SupplyParameterFromQuery(Name = "domain")]
         public string Domain { get; set; }
         private EmailLoginSettings Settings = new EmailLoginSettings();
-        private readonly RadzenEmailValidator _emailValidator;
+        private RadzenEmailValidator _emailValidator;
 
         /// <summary>
         /// Signed-in users are redirected during render instead of being shown the form, so the
@@ -117,19 +117,19 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
             builder.AddAttribute(54, "Popup", false);
             builder.CloseComponent();
             builder.OpenComponent<RadzenEmailValidator>(56);
-            builder.AddAttribute(57, "ref", "EmailValidator");
             builder.AddAttribute(58, "Component", "Email");
             builder.AddAttribute(59, "Text", localizer["ValidEmailErrorText"].Value);
             builder.AddAttribute(60, "Popup", false);
+            builder.AddComponentReferenceCapture(61, component => _emailValidator = (RadzenEmailValidator)component);
             builder.CloseComponent();
             builder.CloseElement();
 
             builder.OpenComponent<RadzenButton>(62);
             builder.AddAttribute(63, "Text", localizer["ContinueBtnText"].Value);
             builder.AddAttribute(64, "ButtonType", ButtonType.Submit);
-            // Bound to a field that is never assigned here, so it stays null and the expression
-            // evaluates to false, leaving the button enabled.
-            builder.AddAttribute(65, "Disabled", _emailValidator?.IsValid ?? false);
+            // Disabled while the email validator rejects the address; before its first render it
+            // counts as valid, leaving the button enabled.
+            builder.AddAttribute(65, "Disabled", !(_emailValidator?.IsValid ?? true));
             builder.CloseComponent();
 
             builder.OpenElement(67, "div");
@@ -204,8 +204,8 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
         private void RedirectToLanding()
         {
             // With no return URL the user lands on client selection; otherwise the return URL is
-            // passed on unencoded as a query value.
-            Navigation.NavigateTo((string.IsNullOrWhiteSpace(ReturnUrl)) ? "clients" : $"clients?returnUrl={ReturnUrl}", forceLoad: false, replace: true);
+            // escaped into a single query value, so its own query string stays with it.
+            Navigation.NavigateTo((string.IsNullOrWhiteSpace(ReturnUrl)) ? "clients" : $"clients?returnUrl={Uri.EscapeDataString(ReturnUrl)}", forceLoad: false, replace: true);
         }
 
         private void Submit(EmailLoginSettings args)
@@ -236,7 +236,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
 
             // When the ReturnUrl is null, this ternary is a shortcut to keep us from building a url to return to that will infinitely loop.
             var encodedReturnUrl = ReturnUrl != null && !ReturnUrl.Contains("authentication") && !ReturnUrl.Equals(Navigation.BaseUri)
-                    ? Navigation.ToAbsoluteUri($"clients?returnUrl={ReturnUrl}").AbsoluteUri
+                    ? Navigation.ToAbsoluteUri($"clients?returnUrl={Uri.EscapeDataString(ReturnUrl)}").AbsoluteUri
                     : string.Empty;
 
             // An empty ReturnUrl is passed on when no usable return URL exists.

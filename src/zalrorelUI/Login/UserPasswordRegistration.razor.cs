@@ -400,7 +400,8 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
                 Password = args.Password
             });
 
-            if (response.IsSuccessStatusCode)
+            // A failed request gives no response, which counts as a failed save.
+            if (response?.IsSuccessStatusCode == true)
             {
                 RedirectToLanding(true, args.Email);
             }

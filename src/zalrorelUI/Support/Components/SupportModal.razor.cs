@@ -229,7 +229,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Support.Components
                 // The response is disposed after its status is read; its body is never used.
                 using (response)
                 {
-                    if (response.IsSuccessStatusCode)
+                    if (response?.IsSuccessStatusCode == true)
                     {
                         failureNotification.Detail = "Your request has been sent.";
                         failureNotification.Summary = "Success";

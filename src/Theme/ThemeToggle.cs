@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using zalrorel.product.ui.shared.Theme.Services;
 using System.Threading.Tasks;
-using static Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers;
 
 namespace zalrorel.product.ui.shared.Theme
 {
@@ -117,7 +116,7 @@ namespace zalrorel.product.ui.shared.Theme
             __builder.OpenElement(0, "button");
             // Unmatched attributes go first so the explicit style, class, aria-label and onclick
             // that follow override any with the same name.
-            __builder.AddMultipleAttributes(1, TypeCheck(Attributes));
+            __builder.AddMultipleAttributes(1, Attributes);
             __builder.AddAttribute(2, "style", Style);
 
             __builder.AddAttribute(3, "class", GetComponentCssClass());

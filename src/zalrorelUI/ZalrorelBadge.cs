@@ -44,10 +44,10 @@ namespace zalrorel.product.ui.shared.zalrorelUI
                 // On a name clash the later attribute wins, so a "style" in Attributes overrides
                 // Style, while the class and id below override any in Attributes.
                 __builder.AddAttribute(1, "style", Style);
-                __builder.AddMultipleAttributes(2, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck((global::System.Collections.Generic.IEnumerable<global::System.Collections.Generic.KeyValuePair<string, object>>)base.Attributes));
+                __builder.AddMultipleAttributes(2, Attributes);
                 __builder.AddAttribute(3, "class", base.GetCssClass());
                 __builder.AddAttribute(4, "id", base.GetId());
-                __builder.AddElementReferenceCapture(5, (global::System.Action<global::Microsoft.AspNetCore.Components.ElementReference>)((__value) => { base.Element = __value; }));
+                __builder.AddElementReferenceCapture(5, value => Element = value);
 
                 if (ChildContent != null)
                 {

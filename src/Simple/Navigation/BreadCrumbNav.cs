@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Radzen.Blazor;
 using System.Collections.Generic;
-using static Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers;
 
 namespace zalrorel.product.ui.shared.Simple.Navigation
 {
@@ -26,10 +25,10 @@ namespace zalrorel.product.ui.shared.Simple.Navigation
                 foreach (var x in Nodes)
                 {
                     __builder2.OpenComponent<RadzenBreadCrumbItem>(3);
-                    __builder2.AddAttribute(4, "Path", TypeCheck<string>(x.Path));
-                    __builder2.AddAttribute(5, "Text", TypeCheck<string>(x.Text));
+                    __builder2.AddAttribute(4, "Path", x.Path);
+                    __builder2.AddAttribute(5, "Text", x.Text);
                     // The same Style goes onto every item, not onto the breadcrumb container.
-                    __builder2.AddAttribute(6, "Style", TypeCheck<string>(Style));
+                    __builder2.AddAttribute(6, "Style", Style);
                     __builder2.CloseComponent();
                 }
             }));

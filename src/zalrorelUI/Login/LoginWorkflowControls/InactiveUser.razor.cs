@@ -37,10 +37,8 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login.LoginWorkflowControls
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {
             __builder.OpenComponent<ZalrorelCard>(0);
-            // TypeCheck only pins the value to the parameter's type at compile time; it does not
-            // change the value.
-            __builder.AddAttribute(1, "CardStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelCardStyles>(ZalrorelCardStyles.Base));
-            __builder.AddAttribute(2, "Size", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelCardSizes>(ZalrorelCardSizes.Large));
+            __builder.AddAttribute(1, "CardStyle", ZalrorelCardStyles.Base);
+            __builder.AddAttribute(2, "Size", ZalrorelCardSizes.Large);
             // Layout nesting: card, then a vertical stack with a large gap holding the heading,
             // then an inner vertical stack with a medium gap holding the first line, then a
             // horizontal stack with an extra-small gap holding the support button and the second
@@ -48,52 +46,52 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login.LoginWorkflowControls
             __builder.AddAttribute(3, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
             {
                 __builder2.OpenComponent<global::Radzen.Blazor.RadzenStack>(4);
-                __builder2.AddAttribute(5, "Orientation", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Radzen.Orientation>(Orientation.Vertical));
+                __builder2.AddAttribute(5, "Orientation", Orientation.Vertical);
                 __builder2.AddAttribute(6, "class", "zalrorel-gap-lg");
                 __builder2.AddAttribute(7, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
                 {
                     __builder3.OpenComponent<ZalrorelText>(8);
-                    __builder3.AddAttribute(9, "TypographyStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTypographyStyles>(ZalrorelTypographyStyles.HeadingsDefaultM));
-                    __builder3.AddAttribute(10, "ColorStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelColorStyles>(ZalrorelColorStyles.NeutralNeutral900));
-                    __builder3.AddAttribute(11, "HtmlElement", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTextElementTypes>(ZalrorelTextElementTypes.div));
-                    __builder3.AddAttribute(12, "Text", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(localizer["InactiveUserHeader"]));
+                    __builder3.AddAttribute(9, "TypographyStyle", ZalrorelTypographyStyles.HeadingsDefaultM);
+                    __builder3.AddAttribute(10, "ColorStyle", ZalrorelColorStyles.NeutralNeutral900);
+                    __builder3.AddAttribute(11, "HtmlElement", ZalrorelTextElementTypes.div);
+                    __builder3.AddAttribute(12, "Text", localizer["InactiveUserHeader"].Value);
                     __builder3.CloseComponent();
                     // Whitespace markup between siblings preserves the spacing of the source
                     // markup; it carries no content.
                     __builder3.AddMarkupContent(13, "\n        ");
                     __builder3.OpenComponent<global::Radzen.Blazor.RadzenStack>(14);
-                    __builder3.AddAttribute(15, "Orientation", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Radzen.Orientation>(Orientation.Vertical));
+                    __builder3.AddAttribute(15, "Orientation", Orientation.Vertical);
                     __builder3.AddAttribute(16, "class", "zalrorel-gap-md");
                     __builder3.AddAttribute(17, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder4) =>
                     {
                         __builder4.OpenComponent<ZalrorelText>(18);
-                        __builder4.AddAttribute(19, "TypographyStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTypographyStyles>(ZalrorelTypographyStyles.BodyMediumDefault));
-                        __builder4.AddAttribute(20, "ColorStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelColorStyles>(ZalrorelColorStyles.NeutralNeutral900));
-                        __builder4.AddAttribute(21, "HtmlElement", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTextElementTypes>(ZalrorelTextElementTypes.div));
-                        __builder4.AddAttribute(22, "Text", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(localizer["InactiveUserFirstLine"]));
+                        __builder4.AddAttribute(19, "TypographyStyle", ZalrorelTypographyStyles.BodyMediumDefault);
+                        __builder4.AddAttribute(20, "ColorStyle", ZalrorelColorStyles.NeutralNeutral900);
+                        __builder4.AddAttribute(21, "HtmlElement", ZalrorelTextElementTypes.div);
+                        __builder4.AddAttribute(22, "Text", localizer["InactiveUserFirstLine"].Value);
                         __builder4.CloseComponent();
                         __builder4.AddMarkupContent(23, "\n            ");
                         // The horizontal stack puts the support button and the second line of text
                         // on one row.
                         __builder4.OpenComponent<global::Radzen.Blazor.RadzenStack>(24);
-                        __builder4.AddAttribute(25, "Orientation", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Radzen.Orientation>(Orientation.Horizontal));
+                        __builder4.AddAttribute(25, "Orientation", Orientation.Horizontal);
                         __builder4.AddAttribute(26, "class", "zalrorel-gap-xs");
                         __builder4.AddAttribute(27, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder5) =>
                         {
                             __builder5.OpenComponent<global::Radzen.Blazor.RadzenButton>(28);
-                            __builder5.AddAttribute(29, "Text", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(localizer["ContactSupportLinkText"]));
+                            __builder5.AddAttribute(29, "Text", localizer["ContactSupportLinkText"].Value);
                             // The support dialog opens from this button and from nowhere else on
                             // the page.
-                            __builder5.AddAttribute(30, "Click", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, ShowSupportForm)));
-                            __builder5.AddAttribute(31, "ButtonStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::Radzen.ButtonStyle>(ButtonStyle.Info));
+                            __builder5.AddAttribute(30, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, ShowSupportForm));
+                            __builder5.AddAttribute(31, "ButtonStyle", ButtonStyle.Info);
                             __builder5.AddAttribute(32, "class", "zalrorel-underline-hover");
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(33, "\n                ");
                             __builder5.OpenComponent<ZalrorelText>(34);
-                            __builder5.AddAttribute(35, "TypographyStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTypographyStyles>(ZalrorelTypographyStyles.BodyMediumDefault));
-                            __builder5.AddAttribute(36, "ColorStyle", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelColorStyles>(ZalrorelColorStyles.NeutralNeutral900));
-                            __builder5.AddAttribute(37, "HtmlElement", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::zalrorel.product.ui.shared.zalrorelUI.ZalrorelTextElementTypes>(ZalrorelTextElementTypes.div));
-                            __builder5.AddAttribute(38, "Text", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(localizer["InactiveUserSecondLine"]));
+                            __builder5.AddAttribute(35, "TypographyStyle", ZalrorelTypographyStyles.BodyMediumDefault);
+                            __builder5.AddAttribute(36, "ColorStyle", ZalrorelColorStyles.NeutralNeutral900);
+                            __builder5.AddAttribute(37, "HtmlElement", ZalrorelTextElementTypes.div);
+                            __builder5.AddAttribute(38, "Text", localizer["InactiveUserSecondLine"].Value);
                             __builder5.CloseComponent();
                         }));
                         __builder4.CloseComponent();

@@ -30,7 +30,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI
             classes.Add("zalrorel-svgicon");
             // Icon is lower-cased here, but the href below uses it as given, so symbol ids and
             // class names can differ in case.
-            classes.Add("zalrorel-svgicon-" + Icon.ToString().ToLowerInvariant());
+            classes.Add("zalrorel-svgicon-" + Icon.ToLowerInvariant());
             classes.Add("zalrorel-icon-" + ClassConverter.ConvertZalrorelSizesToCSSExt(Size));
             classes.Add("zalrorel-style-" + IconStyle.ToString().ToLowerInvariant());
             classes.Add("zalrorel-variant-" + Variant.ToString().ToLowerInvariant());

@@ -60,7 +60,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
                 loginBuilder.AddMarkupContent(3, "<div class=\"background-container\"><img src=\"img/PlatformLoginBackground.svg\"></div>");
                 loginBuilder.OpenComponent<RadzenTemplateForm<EmailLoginSettings>>(4);
                 loginBuilder.AddAttribute(5, "Data", Settings);
-                loginBuilder.AddAttribute(6, "Submit", EventCallback.Factory.Create<EmailLoginSettings>(this, new Action<EmailLoginSettings>(Submit)));
+                loginBuilder.AddAttribute(6, "Submit", EventCallback.Factory.Create<EmailLoginSettings>(this, Submit));
                 loginBuilder.AddAttribute(7, "ChildContent", (RenderFragment<EditContext>)(formContext => formBuilder => BuildLoginForm(formBuilder)));
                 loginBuilder.CloseComponent();
             }));
@@ -103,10 +103,10 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
             builder.OpenComponent<RadzenTextBox>(41);
             builder.AddAttribute(42, "Class", "w-100");
             builder.AddAttribute(43, "Name", "Email");
-            builder.AddAttribute(44, "Change", EventCallback.Factory.Create<string>(this, new Action<string>(OnLoginEmailChange)));
+            builder.AddAttribute(44, "Change", EventCallback.Factory.Create<string>(this, OnLoginEmailChange));
             builder.AddAttribute(45, "Placeholder", localizer["EnterEmailPlaceholder"].Value);
             builder.AddAttribute(46, "Value", Settings.Email);
-            builder.AddAttribute(47, "ValueChanged", EventCallback.Factory.Create<string>(this, new Action<string>(value => Settings.Email = value)));
+            builder.AddAttribute(47, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Settings.Email = value));
             builder.AddAttribute(48, "ValueExpression", (Expression<Func<string>>)(() => Settings.Email));
             builder.CloseComponent();
             builder.OpenComponent<RadzenRequiredValidator>(50);
@@ -138,7 +138,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
             builder.AddAttribute(71, "href", "#");
             builder.AddAttribute(72, "id", "contactSupportLink");
             builder.AddAttribute(73, "class", "contact-support-link");
-            builder.AddAttribute(74, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(OpenSupport)));
+            builder.AddAttribute(74, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OpenSupport));
             // Stops the href of "#" from navigating, so clicking only opens the support dialog.
             builder.AddEventPreventDefaultAttribute(75, "onclick", true);
             builder.AddContent(77, localizer["ContactSupport"].Value);
@@ -188,7 +188,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
             if (Domain != null)
             {
                 var interactiveRequestOptions = BuildRequestOptions();
-                interactiveRequestOptions.TryAddAdditionalParameter("domainHint", Domain.ToString());
+                interactiveRequestOptions.TryAddAdditionalParameter("domainHint", Domain);
                 Navigation.NavigateToLogin("authentication/login", interactiveRequestOptions);
             }
 

@@ -107,7 +107,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
             builder.AddMarkupContent(3, "<div class=\"background-container\" " + ScopeId + "><img src=\"img/PlatformLoginBackground.svg\" " + ScopeId + "></div>");
             builder.OpenComponent<RadzenTemplateForm<PasswordRegistrationSettings>>(4);
             builder.AddAttribute(5, "Data", Settings);
-            builder.AddAttribute(6, "Submit", EventCallback.Factory.Create<PasswordRegistrationSettings>(this, new Func<PasswordRegistrationSettings, Task>(Submit)));
+            builder.AddAttribute(6, "Submit", EventCallback.Factory.Create<PasswordRegistrationSettings>(this, Submit));
             builder.AddAttribute(7, "ChildContent", (RenderFragment<EditContext>)(formContext => formBuilder =>
             {
                 BuildFormContent(formBuilder);
@@ -252,7 +252,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
             builder.OpenElement(78, "a");
             builder.AddAttribute(79, "class", "support-link");
             builder.AddAttribute(80, "href", "");
-            builder.AddAttribute(81, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(OpenSupport)));
+            builder.AddAttribute(81, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OpenSupport));
             // Stops the empty href from navigating so the click only opens the support dialog.
             builder.AddEventPreventDefaultAttribute(82, "onclick", true);
             builder.AddAttribute(83, ScopeId);

@@ -32,7 +32,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Support.Components
                 builder.AddAttribute(1, "type", "button");
                 builder.AddAttribute(2, "id", "supportButton");
                 builder.AddAttribute(3, "class", "contact-support-button");
-                builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<MouseEventArgs, Task>(ShowSupportForm)));
+                builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ShowSupportForm));
                 builder.AddMarkupContent(6, "<img src=\"img/tools.svg\">");
                 builder.AddContent(7, ContactSupport);
                 builder.CloseElement();
@@ -43,7 +43,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Support.Components
             builder.OpenElement(8, "a");
             builder.AddAttribute(9, "id", "supportButton");
             builder.AddAttribute(10, "style", "cursor: pointer");
-            builder.AddAttribute(11, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<MouseEventArgs, Task>(ShowSupportForm)));
+            builder.AddAttribute(11, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ShowSupportForm));
             builder.AddContent(13, ContactSupport);
             builder.CloseElement();
         }

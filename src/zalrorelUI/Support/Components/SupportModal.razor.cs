@@ -285,7 +285,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Support.Components
         {
             builder.OpenComponent<RadzenTemplateForm<SupportRequest>>(0);
             builder.AddAttribute(1, "Data", Model);
-            builder.AddAttribute(2, "Submit", EventCallback.Factory.Create<SupportRequest>(this, new Func<Task>(OnSubmit)));
+            builder.AddAttribute(2, "Submit", EventCallback.Factory.Create<SupportRequest>(this, OnSubmit));
             builder.AddAttribute(3, "ChildContent", (RenderFragment<EditContext>)(editContext => form =>
             {
                 form.OpenElement(4, "p");

@@ -77,8 +77,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI
                 var Config = await Api.GetAsync<TransitionsUrlConfig?>("api/v1/configuration/EpisodesRuntimeOptions:TransitionsBaseUrl");
                 // A missing response or unset setting dispatches an empty string rather than null,
                 // so consumers must treat an empty base address as not configured.
-                var jsonString = Config?.configSetting ?? string.Empty;
-                dispatcher.Dispatch(new SetTransitionsBaseUrlAction(jsonString));
+                dispatcher.Dispatch(new SetTransitionsBaseUrlAction(Config?.configSetting ?? string.Empty));
             }
 
             protected override void OnException(Exception exception, IDispatcher dispatcher)
@@ -91,8 +90,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI
             protected override async Task HandleAsyncInternal(LoadIcsrtBaseUrlAction action, IDispatcher dispatcher)
             {
                 var Config = await Api.GetAsync<IcsrtUrlConfig?>("api/v1/configuration/EpisodesRuntimeOptions:IcsrtBaseUrl");
-                var jsonString = Config?.configSetting ?? string.Empty;
-                dispatcher.Dispatch(new SetIcsrtBaseUrlAction(jsonString));
+                dispatcher.Dispatch(new SetIcsrtBaseUrlAction(Config?.configSetting ?? string.Empty));
             }
 
             protected override void OnException(Exception exception, IDispatcher dispatcher)

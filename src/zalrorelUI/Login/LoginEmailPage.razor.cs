@@ -213,15 +213,13 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Login
             // The form validators are expected to have accepted the address already, because
             // MailAddress throws FormatException on input it cannot parse.
             MailAddress address = new MailAddress(args.Email);
-            string host = address.Host;
-            string loginHint = args.Email;
 
             var interactiveRequestOptions = BuildRequestOptions();
             // Forces the provider to show its sign-in prompt even if a session already exists
             // there.
             interactiveRequestOptions.TryAddAdditionalParameter("prompt", "login");
-            interactiveRequestOptions.TryAddAdditionalParameter("loginHint", loginHint);
-            interactiveRequestOptions.TryAddAdditionalParameter("domainHint", host);
+            interactiveRequestOptions.TryAddAdditionalParameter("loginHint", args.Email);
+            interactiveRequestOptions.TryAddAdditionalParameter("domainHint", address.Host);
             Navigation.NavigateToLogin("authentication/login", interactiveRequestOptions);
         }
 

@@ -29,7 +29,7 @@ public class TestTimelineChart : ComponentBase, IDisposable
     readonly Random rng = new Random();
 
     private bool _animate;
-    private PeriodicTimer? testTimeTelemetryTimer;
+    private PeriodicTimer? animationTimer;
 
     public TestTimelineChart() {}
 
@@ -133,9 +133,9 @@ public class TestTimelineChart : ComponentBase, IDisposable
     /// </summary>
     private async Task Animate()
     {
-        testTimeTelemetryTimer = new PeriodicTimer(TimeSpan.FromMilliseconds(100));
+        animationTimer = new PeriodicTimer(TimeSpan.FromMilliseconds(100));
 
-        while(await testTimeTelemetryTimer.WaitForNextTickAsync())
+        while(await animationTimer.WaitForNextTickAsync())
         {
             if(_animate)
             {                
@@ -241,5 +241,5 @@ public class TestTimelineChart : ComponentBase, IDisposable
 
     private void ShowTooltip(ElementReference elementReference, TooltipOptions options) { tooltipService.Open(elementReference, options.Text, options); }
 
-    public void Dispose() => testTimeTelemetryTimer?.Dispose();
+    public void Dispose() => animationTimer?.Dispose();
 }

@@ -214,7 +214,7 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Support.Components
         {
             if (API is not null)
             {
-                NotificationMessage failureNotification = new NotificationMessage()
+                NotificationMessage notification = new NotificationMessage()
                 {
                     Severity = NotificationSeverity.Error,
                     Summary = "Failure",
@@ -231,12 +231,12 @@ namespace zalrorel.product.ui.shared.zalrorelUI.Support.Components
                 {
                     if (response?.IsSuccessStatusCode == true)
                     {
-                        failureNotification.Detail = "Your request has been sent.";
-                        failureNotification.Summary = "Success";
-                        failureNotification.Severity = NotificationSeverity.Success;
+                        notification.Detail = "Your request has been sent.";
+                        notification.Summary = "Success";
+                        notification.Severity = NotificationSeverity.Success;
                         DialogService?.Close(Model);
                     }
-                    NotificationService?.Notify(failureNotification);
+                    NotificationService?.Notify(notification);
                 }
             }
 

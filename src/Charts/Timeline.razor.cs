@@ -177,15 +177,15 @@ public class TimelineChart : ComponentBase
         var collisionCount = 0;
         Rectangle collisionBoundingBox = Rectangle.Empty;
 
-        foreach (var test in this.Events)
+        foreach (var item in this.Events)
         {
-            var w = test.eventWidth;
-            var h = test.eventHeight;
+            var w = item.eventWidth;
+            var h = item.eventHeight;
             var halfW = w / 2;
             var halfH = h / 2;
             // The icon is centered on its percent: 0.5 of 300 with width 16 gives x 142, y 50 - 8
             // = 42.
-            var xOffset = (int)((test.percent * GraphWidth) - halfW);
+            var xOffset = (int)((item.percent * GraphWidth) - halfW);
             if (xOffset < 0)
             {
                 xOffset = 0;
@@ -198,7 +198,7 @@ public class TimelineChart : ComponentBase
                 xOffset -= (xOffset + w) - GraphWidth;
             }
 
-            var yOffset = GraphMidHeight - halfH + test.marginTop;
+            var yOffset = GraphMidHeight - halfH + item.marginTop;
 
             Point p = new Point(xOffset, yOffset);
             Size s = new Size(w, h);
@@ -235,8 +235,8 @@ public class TimelineChart : ComponentBase
             collisionCount = 0;
 
             // The copy only needs rect for later overlap tests.
-            projected.Add(new EventModel() { percent = test.percent, img = test.img, rect = box, toolTip = test.toolTip });
-            test.rect = box;
+            projected.Add(new EventModel() { percent = item.percent, img = item.img, rect = box, toolTip = item.toolTip });
+            item.rect = box;
         }
 
         _events = this.Events;
